@@ -60,6 +60,47 @@ namespace LANNOTRA
         }
         #endregion protected Label AddValue(int x, int y, int width)
 
+        #region protected Label[][] AddChannelRows(string prefix, int count, params string[] titles)
+        /// <summary>
+        /// Channel names prefix + n over count columns, then a row of value labels for each title;
+        /// returns the labels by row and channel.
+        /// </summary>
+        protected Label[][] AddChannelRows(string prefix, int count, params string[] titles)
+        {
+            Label[][] rows = new Label[titles.Length][];
+            for (int row = 0; row < titles.Length; row++)
+            {
+                int y = 10 + (row + 1) * rowHeight;
+                AddLabel(titles[row], 10, y, 120);
+                rows[row] = new Label[count];
+                for (int ch = 0; ch < count; ch++)
+                {
+                    rows[row][ch] = AddValue(140 + ch * 75, y, 65);
+                }
+            }
+            for (int ch = 0; ch < count; ch++)
+            {
+                AddLabel(prefix + ch, 140 + ch * 75, 10, 65);
+            }
+            Width = 150 + count * 75;
+            Height = 20 + (titles.Length + 1) * rowHeight;
+            return rows;
+        }
+        #endregion protected Label[][] AddChannelRows(string prefix, int count, params string[] titles)
+
+        #region protected static void ShowBits(Label[] labels, int bits, string on, string off)
+        /// <summary>
+        /// Shows bit n of bits in labels[n] as on or off.
+        /// </summary>
+        protected static void ShowBits(Label[] labels, int bits, string on, string off)
+        {
+            for (int i = 0; i < labels.Length; i++)
+            {
+                labels[i].Text = ((bits >> i) & 1) == 1 ? on : off;
+            }
+        }
+        #endregion protected static void ShowBits(Label[] labels, int bits, string on, string off)
+
         #region protected string Ask(string command, string prefix)
         /// <summary>
         /// What follows prefix in the answer to command; null when it does not start with prefix

@@ -15,7 +15,8 @@ namespace LANNOTRA
     /// <summary>
     /// One simulated module of the module table. Options and standard-input lines are key=value:
     /// addr, tt, cc, ff (hex), protocol (0 DCON, 1 Modbus RTU), init (1: INIT), wdt (hex timeout
-    /// in 0.1 s, enables the host watchdog), type (hex code of every AO channel).
+    /// in 0.1 s, enables the host watchdog), type (hex code of every AO channel), di and do (hex bits;
+    /// a di line once running latches the edges and counts the rising ones).
     /// </summary>
     public class ModuleSim
     {
@@ -43,6 +44,12 @@ namespace LANNOTRA
         /// </summary>
         private byte[] typeCodes;
 
+        private int diBits;
+        private int doBits;
+        private int highLatch;
+        private int lowLatch;
+        private int[] counters;
+
         private bool wdtEnabled;
         private int wdtTimeout;
         private DateTime lastHostOk = DateTime.Now;
@@ -60,6 +67,7 @@ namespace LANNOTRA
             powerOn = new string[module.aoCh];
             safeValue = new string[module.aoCh];
             typeCodes = new byte[module.aiCh + module.aoCh];
+            counters = new int[module.diCh];
             ClearAO();
             foreach (string option in options)
             {
@@ -242,6 +250,14 @@ namespace LANNOTRA
                         lastHostOk = DateTime.Now;
                         break;
 
+                    case "di":
+                        SetDI(Convert.ToInt32(value, 16));
+                        break;
+
+                    case "do":
+                        doBits = Convert.ToInt32(value, 16);
+                        break;
+
                     case "type":
                         for (int ch = 0; ch < module.aoCh; ch++)
                         {
@@ -252,6 +268,27 @@ namespace LANNOTRA
             }
         }
         #endregion public void Apply(string option)
+
+        #region private void SetDI(int bits)
+        /// <summary>
+        /// Once the module runs, a rising edge sets the high latch and counts, a falling edge
+        /// sets the low latch.
+        /// </summary>
+        private void SetDI(int bits)
+        {
+            if (listener != null)
+            {
+                int rising = bits & ~diBits;
+                highLatch |= rising;
+                lowLatch |= diBits & ~bits;
+                for (int ch = 0; ch < counters.Length; ch++)
+                {
+                    counters[ch] += (rising >> ch) & 1;
+                }
+            }
+            diBits = bits;
+        }
+        #endregion private void SetDI(int bits)
 
         #region private void ClearAO()
         /// <summary>
@@ -322,6 +359,14 @@ namespace LANNOTRA
                 aoData[channel] = rest.Substring(module.aoCh > 1 ? 1 : 0);
                 return ">";
             }
+            if (first == '#' && rest.Length == 1)
+            {
+                return ok + counters[rest[0] - '0'].ToString("D5");
+            }
+            if (first == '@' && rest.Length == 0)
+            {
+                return ">" + Utility.Hex(doBits, 2) + Utility.Hex(diBits, 2);
+            }
             if (rest.Length == 0)
             {
                 return null;
@@ -345,6 +390,9 @@ namespace LANNOTRA
                         return ok;
                     }
                     return ok + "1" + protocol;
+
+                case "$L":
+                    return "!" + Utility.Hex(rest[1] == '1' ? highLatch : lowLatch, 2) + "00";
 
                 case "$4":
                     powerOn[ch] = aoData[ch];
