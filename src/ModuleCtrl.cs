@@ -88,6 +88,33 @@ namespace LANNOTRA
         }
         #endregion protected Label[][] AddChannelRows(string prefix, int count, params string[] titles)
 
+        #region protected Label[][] AddChannelColumns(string prefix, int count, params string[] titles)
+        /// <summary>
+        /// A row per channel, named prefix + n, with a value label under each title; returns the
+        /// labels by column and channel.
+        /// </summary>
+        protected Label[][] AddChannelColumns(string prefix, int count, params string[] titles)
+        {
+            Label[][] columns = new Label[titles.Length][];
+            for (int column = 0; column < titles.Length; column++)
+            {
+                AddLabel(titles[column], 80 + column * 95, 10, 85);
+                columns[column] = new Label[count];
+                for (int ch = 0; ch < count; ch++)
+                {
+                    columns[column][ch] = AddValue(80 + column * 95, 10 + (ch + 1) * rowHeight, 85);
+                }
+            }
+            for (int ch = 0; ch < count; ch++)
+            {
+                AddLabel(prefix + ch, 10, 10 + (ch + 1) * rowHeight, 60);
+            }
+            Width = 80 + titles.Length * 95;
+            Height = 20 + (count + 1) * rowHeight;
+            return columns;
+        }
+        #endregion protected Label[][] AddChannelColumns(string prefix, int count, params string[] titles)
+
         #region protected static void ShowBits(Label[] labels, int bits, string on, string off)
         /// <summary>
         /// Shows bit n of bits in labels[n] as on or off.

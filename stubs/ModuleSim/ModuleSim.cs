@@ -16,7 +16,9 @@ namespace LANNOTRA
     /// One simulated module of the module table. Options and standard-input lines are key=value:
     /// addr, tt, cc, ff (hex), protocol (0 DCON, 1 Modbus RTU), init (1: INIT), wdt (hex timeout
     /// in 0.1 s, enables the host watchdog), type (hex code of every AO channel), di and do (hex bits;
-    /// a di line once running latches the edges and counts the rising ones).
+    /// a di line once running latches the edges and counts the rising ones), ai (N:value, AI channel
+    /// N in its unit). An AI channel beyond its limits is in alarm; on models with AI channels DO
+    /// n follows the alarm of AI channel n.
     /// </summary>
     public class ModuleSim
     {
@@ -44,6 +46,10 @@ namespace LANNOTRA
         /// </summary>
         private byte[] typeCodes;
 
+        private double[] aiValues;
+        private double[] highLimits;
+        private double[] lowLimits;
+
         private int diBits;
         private int doBits;
         private int highLatch;
@@ -68,6 +74,15 @@ namespace LANNOTRA
             safeValue = new string[module.aoCh];
             typeCodes = new byte[module.aiCh + module.aoCh];
             counters = new int[module.diCh];
+            aiValues = new double[module.aiCh];
+            highLimits = new double[module.aiCh];
+            lowLimits = new double[module.aiCh];
+            for (int ch = 0; ch < module.aiCh; ch++)
+            {
+                typeCodes[ch] = 0x08;
+                highLimits[ch] = 5;
+                lowLimits[ch] = -5;
+            }
             ClearAO();
             foreach (string option in options)
             {
@@ -254,6 +269,11 @@ namespace LANNOTRA
                         SetDI(Convert.ToInt32(value, 16));
                         break;
 
+                    case "ai":
+                        string[] channelValue = value.Split(':');
+                        aiValues[int.Parse(channelValue[0])] = double.Parse(channelValue[1], CultureInfo.InvariantCulture);
+                        break;
+
                     case "do":
                         doBits = Convert.ToInt32(value, 16);
                         break;
@@ -289,6 +309,41 @@ namespace LANNOTRA
             diBits = bits;
         }
         #endregion private void SetDI(int bits)
+
+        #region private int Alarms()
+        /// <summary>
+        /// Bit n set: AI channel n is above its high or below its low limit.
+        /// </summary>
+        private int Alarms()
+        {
+            int bits = 0;
+            for (int ch = 0; ch < module.aiCh; ch++)
+            {
+                if (aiValues[ch] > highLimits[ch] || aiValues[ch] < lowLimits[ch])
+                {
+                    bits |= 1 << ch;
+                }
+            }
+            return bits;
+        }
+        #endregion private int Alarms()
+
+        #region private int DO()
+        /// <summary>
+        /// The DO bits: on models with AI channels those of the alarms.
+        /// </summary>
+        private int DO()
+        {
+            return module.aiCh > 0 ? Alarms() & ((1 << module.doCh) - 1) : doBits;
+        }
+        #endregion private int DO()
+
+        #region private static string Value(double value)
+        private static string Value(double value)
+        {
+            return value.ToString("+00.000;-00.000", CultureInfo.InvariantCulture);
+        }
+        #endregion private static string Value(double value)
 
         #region private void ClearAO()
         /// <summary>
@@ -365,7 +420,16 @@ namespace LANNOTRA
             }
             if (first == '@' && rest.Length == 0)
             {
-                return ">" + Utility.Hex(doBits, 2) + Utility.Hex(diBits, 2);
+                return ">" + Utility.Hex(DO(), 2) + Utility.Hex(diBits, 2);
+            }
+            if (first == '#' && rest.Length == 0)
+            {
+                StringBuilder values = new StringBuilder(">");
+                foreach (double value in aiValues)
+                {
+                    values.Append(Value(value));
+                }
+                return values.ToString();
             }
             if (rest.Length == 0)
             {
@@ -390,6 +454,12 @@ namespace LANNOTRA
                         return ok;
                     }
                     return ok + "1" + protocol;
+
+                case "@D":
+                    return "!" + Utility.Hex(Alarms(), 2) + Utility.Hex(DO(), 2) + Utility.Hex(diBits, 2);
+
+                case "@R":
+                    return ok + Value((rest[1] == 'H' ? highLimits : lowLimits)[int.Parse(rest.Substring(2))]);
 
                 case "$L":
                     return "!" + Utility.Hex(rest[1] == '1' ? highLatch : lowLatch, 2) + "00";
