@@ -113,6 +113,19 @@ namespace LANNOTRA
         /// </summary>
         public void UpdateZTDipswitchConfig(bool isAO, int address, bool hardwareConfig, int typeCode, bool changed)
         {
+            for (int ch = 0; ch < typeCodes.Length && cboType[ch] != null; ch++)
+            {
+                if (hardwareConfig)
+                {
+                    typeCodes[ch] = (byte)typeCode;
+                    ShowType(ch);
+                }
+                else if (changed)
+                {
+                    ReadType(ch);
+                }
+                cboType[ch].Enabled = !hardwareConfig && !offline;
+            }
         }
         #endregion public void UpdateZTDipswitchConfig(bool isAO, int address, bool hardwareConfig, int typeCode, bool changed)
     }

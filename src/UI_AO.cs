@@ -1037,8 +1037,8 @@ namespace LANNOTRA
                         {
                             supportModbusEngineer = false;
                             
-                            // With hardware configuration the list is [format 0, format 2].
-                            // RunMonitor selects index 0 for FF == 0 and 1 otherwise.
+                            // hardwareConfig is still false here, as the switches are read further
+                            // down, so the list is always the software one.
                             if (hardwareConfig)
                             {
                                 cboDataFormat.Items.Add(Var.formatString[0]);
@@ -1690,14 +1690,14 @@ namespace LANNOTRA
 
                         if (hardwareConfig == true)
                         {
-                            // In hardware mode FF follows the switch format directly, and the
-                            // combo is moved to match. Each move raises
+                            // In hardware mode FF follows the switch format (1: hex, FF = 2), and
+                            // the combo is moved to match. Each move raises
                             // cboDataFormat_SelectedIndexChanged when the index changes.
-                            gIO.FF = (byte)hardwareFormat;
+                            gIO.FF = (byte)(hardwareFormat == 1 ? 2 : 0);
                             if (gIO.useProtocol < 1)
                             {
-                                // For 2024 models the hardware list is [format 0, format 2], so FF
-                                // 0 selects index 0 and any other value index 1.
+                                // For 2024 models ConfigID builds the list before the switches are
+                                // read, so it is [format 0, 1, 2] and FF 2 selects index 2.
                                 if (ID.IndexOf("2024") >= 0)
                                 {
                                     if (hardwareConfig)
@@ -1708,7 +1708,7 @@ namespace LANNOTRA
                                         }
                                         else
                                         {
-                                            cboDataFormat.SelectedIndex = 1;
+                                            cboDataFormat.SelectedIndex = 2;
                                         }
                                     }
                                     else
@@ -1726,15 +1726,16 @@ namespace LANNOTRA
                             {
                                 if (ID.IndexOf("2024") >= 0)
                                 {
+                                    // The list is [format 2, format 0], as in software mode.
                                     if (hardwareConfig)
                                     {
                                         if (gIO.FF == 0)
                                         {
-                                            cboDataFormat.SelectedIndex = 0;
+                                            cboDataFormat.SelectedIndex = 1;
                                         }
                                         else
                                         {
-                                            cboDataFormat.SelectedIndex = 1;
+                                            cboDataFormat.SelectedIndex = 0;
                                         }
                                     }
                                     else

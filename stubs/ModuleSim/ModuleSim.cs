@@ -18,7 +18,8 @@ namespace LANNOTRA
     /// in 0.1 s, enables the host watchdog), type (hex code of every AO channel), di and do (hex bits;
     /// a di line once running latches the edges and counts the rising ones), ai (N:value, AI channel
     /// N in its unit). An AI channel beyond its limits is in alarm; on models with AI channels DO
-    /// n follows the alarm of AI channel n.
+    /// n follows the alarm of AI channel n. sw (hex, the DIP switch bits) and rotary (hex) set
+    /// the switches.
     /// </summary>
     public class ModuleSim
     {
@@ -55,6 +56,9 @@ namespace LANNOTRA
         private int highLatch;
         private int lowLatch;
         private int[] counters;
+
+        private int switches;
+        private int rotary;
 
         private bool wdtEnabled;
         private int wdtTimeout;
@@ -274,6 +278,14 @@ namespace LANNOTRA
                         aiValues[int.Parse(channelValue[0])] = double.Parse(channelValue[1], CultureInfo.InvariantCulture);
                         break;
 
+                    case "sw":
+                        switches = Convert.ToInt32(value, 16);
+                        break;
+
+                    case "rotary":
+                        rotary = Convert.ToInt32(value, 16);
+                        break;
+
                     case "do":
                         doBits = Convert.ToInt32(value, 16);
                         break;
@@ -460,6 +472,9 @@ namespace LANNOTRA
 
                 case "@R":
                     return ok + Value((rest[1] == 'H' ? highLimits : lowLimits)[int.Parse(rest.Substring(2))]);
+
+                case "$D":
+                    return ok + Utility.Hex(switches, 3) + Utility.Hex(rotary, 2);
 
                 case "$L":
                     return "!" + Utility.Hex(rest[1] == '1' ? highLatch : lowLatch, 2) + "00";
