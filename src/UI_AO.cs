@@ -1954,7 +1954,7 @@ namespace LANNOTRA
             if (gIO.isRemote)
             {
 
-                lstAbout.Items.Add(iniCtrl.assemName + ".dll Version :" + iniCtrl.assemName);
+                lstAbout.Items.Add(iniCtrl.assemName + ".dll Version :" + iniCtrl.assemVer);
             }
         }
         #endregion private void LoadVer()

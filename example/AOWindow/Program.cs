@@ -1,6 +1,7 @@
 namespace LANNOTRA
 {
     using System;
+    using System.Collections.Generic;
     using System.Threading;
     using System.Windows.Forms;
 
@@ -12,7 +13,7 @@ namespace LANNOTRA
     {
         #region public static void Main(string[] args)
         /// <summary>
-        /// AOWindow HOST:PORT AA
+        /// AOWindow HOST:PORT AA [remote SLOT], or AOWindow offline ID
         /// </summary>
         [STAThread]
         public static void Main(string[] args)
@@ -32,7 +33,8 @@ namespace LANNOTRA
             }
             catch (Exception exc)
             {
-                Console.Error.WriteLine("AOWindow HOST:PORT AA");
+                Console.Error.WriteLine("AOWindow HOST:PORT AA [remote SLOT]");
+                Console.Error.WriteLine("AOWindow offline ID");
                 Console.Error.WriteLine(exc.Message);
                 Environment.Exit(1);
                 return;
@@ -60,13 +62,37 @@ namespace LANNOTRA
         #region public static UI_AO CreateWindow(string[] args)
         /// <summary>
         /// Connects to the module at address AA (hex) through HOST:PORT, reads it and makes its
-        /// window.
+        /// window. A remote module in SLOT is configured offline: its configuration is stored in
+        /// the offline table and written to it from there. "offline ID" makes the window of a
+        /// module of the table with no device, of type 30h.
         /// </summary>
         public static UI_AO CreateWindow(string[] args)
         {
-            CIO io = new CIO(args[0], Convert.ToInt32(args[1], 16));
-            io.ReadModule();
-            return new UI_AO(io, false);
+            List<string> words = new List<string>(args);
+            CIO io;
+            if (args[0] == "offline")
+            {
+                io = new CIO(null, 1);
+                io.module = new IOModule(args[1], "0000");
+                io.TT = 0x30;
+                io.isOffline = true;
+            }
+            else
+            {
+                io = new CIO(args[0], Convert.ToInt32(args[1], 16));
+                string config = io.ReadModule();
+                int remote = words.IndexOf("remote");
+                if (remote >= 0)
+                {
+                    io.isRemote = true;
+                    io.isOffline = true;
+                    io.slotLocate = int.Parse(args[remote + 1]);
+                    io.remoteProtocol = io.useProtocol;
+                    int length;
+                    OffLineIO.SetCmd(io, io.netAddress, io.slotLocate, out length, "25", "MODULE_CONFIG", io.AA + config);
+                }
+            }
+            return new UI_AO(io, io.isOffline);
         }
         #endregion public static UI_AO CreateWindow(string[] args)
     }
