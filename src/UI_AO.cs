@@ -490,6 +490,11 @@ namespace LANNOTRA
                 // ConfigID runs here so that the controls exist before Load, where LoadVer and
                 // LoadConfig read them.
                 ConfigID();
+                SaveUILanguage();
+                if (Utility.UseLanguage != "English")
+                {
+                    LoadUILanguage();
+                }
 
                 
             }

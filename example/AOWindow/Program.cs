@@ -13,7 +13,8 @@ namespace LANNOTRA
     {
         #region public static void Main(string[] args)
         /// <summary>
-        /// AOWindow HOST:PORT AA [remote SLOT], or AOWindow offline ID
+        /// AOWindow HOST:PORT AA [remote SLOT] [debug] [log] [lang NAME], or AOWindow offline ID and
+        /// the same words
         /// </summary>
         [STAThread]
         public static void Main(string[] args)
@@ -33,8 +34,8 @@ namespace LANNOTRA
             }
             catch (Exception exc)
             {
-                Console.Error.WriteLine("AOWindow HOST:PORT AA [remote SLOT]");
-                Console.Error.WriteLine("AOWindow offline ID");
+                Console.Error.WriteLine("AOWindow HOST:PORT AA [remote SLOT] [debug] [log] [lang NAME]");
+                Console.Error.WriteLine("AOWindow offline ID [debug] [log] [lang NAME]");
                 Console.Error.WriteLine(exc.Message);
                 Environment.Exit(1);
                 return;
@@ -64,7 +65,9 @@ namespace LANNOTRA
         /// Connects to the module at address AA (hex) through HOST:PORT, reads it and makes its
         /// window. A remote module in SLOT is configured offline: its configuration is stored in
         /// the offline table and written to it from there. "offline ID" makes the window of a
-        /// module of the table with no device, of type 30h.
+        /// module of the table with no device, of type 30h. debug shows the Event Log page, log keeps
+        /// the exchanges for the command table written on closing, lang NAME applies the texts of
+        /// language NAME.
         /// </summary>
         public static UI_AO CreateWindow(string[] args)
         {
@@ -92,6 +95,10 @@ namespace LANNOTRA
                     OffLineIO.SetCmd(io, io.netAddress, io.slotLocate, out length, "25", "MODULE_CONFIG", io.AA + config);
                 }
             }
+            io.ifDebug = words.Contains("debug") ? 1 : 0;
+            Utility.LogProtocol = words.Contains("log");
+            int lang = words.IndexOf("lang");
+            Utility.UseLanguage = lang >= 0 ? args[lang + 1] : "English";
             return new UI_AO(io, io.isOffline);
         }
         #endregion public static UI_AO CreateWindow(string[] args)
