@@ -14,12 +14,12 @@ namespace LANNOTRA
 
     /// <summary>
     /// One simulated module of the module table. Options and standard-input lines are key=value:
-    /// addr, tt, cc, ff (hex), protocol (0 DCON, 1 Modbus RTU), init (1: INIT), wdt (hex timeout
-    /// in 0.1 s, enables the host watchdog), type (hex code of every AO channel), di and do (hex bits;
-    /// a di line once running latches the edges and counts the rising ones), ai (N:value, AI channel
-    /// N in its unit). An AI channel beyond its limits is in alarm; on models with AI channels DO
-    /// n follows the alarm of AI channel n. sw (hex, the DIP switch bits) and rotary (hex) set
-    /// the switches.
+    /// addr, tt, cc, ff (hex, the configuration); protocol (0 DCON, 1 Modbus RTU); init (1: INIT,
+    /// a new baud rate is taken); wdt (hex timeout in 0.1 s, enables the host watchdog); type (hex
+    /// code of every AO channel); di, do (hex bits; a di line once running latches the edges and
+    /// counts the rising ones); ai (N:value, AI channel N in its unit; beyond its limits it is in
+    /// alarm, and on models with AI channels DO n follows the alarm of AI channel n); sw, rotary
+    /// (hex, the DIP switches).
     /// </summary>
     public class ModuleSim
     {
