@@ -42,11 +42,12 @@ namespace LANNOTRA.Tests
         /// switching to software configuration frees them.
         /// </summary>
         [Theory]
-        [InlineData("Z2024", "2", "[02] 0 ~ 10 V")]
-        [InlineData("Z2026", "D", "[0D] -20 ~ +20 mA")]
-        public void HardwareConfigurationLocksFormatAndTypes(string id, string typeBits, string type)
+        [InlineData("Z2024", "2", "[02] 0 ~ 10 V", "protocol=0")]
+        [InlineData("Z2024", "2", "[02] 0 ~ 10 V", "protocol=1")]
+        [InlineData("Z2026", "D", "[0D] -20 ~ +20 mA", "protocol=0")]
+        public void HardwareConfigurationLocksFormatAndTypes(string id, string typeBits, string type, string protocol)
         {
-            using (Harness h = new Harness(id, "A200", "sw=" + typeBits + "83"))
+            using (Harness h = new Harness(id, "A200", "sw=" + typeBits + "83", protocol))
             {
                 UI_AO w = h.Open();
                 ComboBox format = Find<ComboBox>(w, "cboDataFormat");
