@@ -350,13 +350,6 @@ namespace LANNOTRA
         }
         #endregion private int DO()
 
-        #region private static string Value(double value)
-        private static string Value(double value)
-        {
-            return value.ToString("+00.000;-00.000", CultureInfo.InvariantCulture);
-        }
-        #endregion private static string Value(double value)
-
         #region private void ClearAO()
         /// <summary>
         /// Sets every AO value to zero in the data format of FF.
@@ -439,7 +432,7 @@ namespace LANNOTRA
                 StringBuilder values = new StringBuilder(">");
                 foreach (double value in aiValues)
                 {
-                    values.Append(Value(value));
+                    values.Append(AOProtocol.FormatValue(0, value));
                 }
                 return values.ToString();
             }
@@ -471,7 +464,7 @@ namespace LANNOTRA
                     return "!" + Utility.Hex(Alarms(), 2) + Utility.Hex(DO(), 2) + Utility.Hex(diBits, 2);
 
                 case "@R":
-                    return ok + Value((rest[1] == 'H' ? highLimits : lowLimits)[int.Parse(rest.Substring(2))]);
+                    return ok + AOProtocol.FormatValue(0, (rest[1] == 'H' ? highLimits : lowLimits)[int.Parse(rest.Substring(2))]);
 
                 case "$D":
                     return ok + Utility.Hex(switches, 3) + Utility.Hex(rotary, 2);
