@@ -1,5 +1,6 @@
 namespace LANNOTRA
 {
+    using System;
     using System.Windows.Forms;
 
     /// <summary>
@@ -10,11 +11,18 @@ namespace LANNOTRA
     {
         private Label[][] lbStatus;
 
+        /// <summary>
+        /// The DO column's labels beside the AI channels that have a DO.
+        /// </summary>
+        private Label[] lbDO;
+
         #region public MultiDOAlarmCtrl(CIO io, bool offline)
         public MultiDOAlarmCtrl(CIO io, bool offline)
             : base(io, offline)
         {
             lbStatus = AddChannelColumns("AI ", io.module.aiCh, "Alarm", "DO");
+            lbDO = new Label[io.module.doCh];
+            Array.Copy(lbStatus[1], lbDO, lbDO.Length);
         }
         #endregion public MultiDOAlarmCtrl(CIO io, bool offline)
 
@@ -25,10 +33,7 @@ namespace LANNOTRA
             if (alarms != null)
             {
                 ShowBits(lbStatus[0], alarms[0], "Alarm", "Normal");
-                for (int ch = 0; ch < lbStatus[1].Length; ch++)
-                {
-                    lbStatus[1][ch].Text = ch < io.module.doCh ? (((alarms[1] >> ch) & 1) == 1 ? "ON" : "OFF") : string.Empty;
-                }
+                ShowBits(lbDO, alarms[1], "ON", "OFF");
             }
         }
         #endregion public void UpdateMultiDOAlarmStatus(byte[] aiTypeCodes)
