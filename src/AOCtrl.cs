@@ -75,7 +75,8 @@ namespace LANNOTRA
         #region private void Write_Click(object sender, EventArgs e)
         /// <summary>
         /// Writes the entry of the button's channel in the module's data format: hex for format 2,
-        /// else a decimal number.
+        /// else a decimal number. decimal.Parse refuses NaN and the infinities, which double.Parse
+        /// would take; an entry that does not parse is refused and nothing is sent.
         /// </summary>
         private void Write_Click(object sender, EventArgs e)
         {
@@ -84,11 +85,12 @@ namespace LANNOTRA
             try
             {
                 double value = format == 2 ? Convert.ToInt32(txtValue[ch].Text, 16) :
-                    double.Parse(txtValue[ch].Text, CultureInfo.InvariantCulture);
+                    (double)decimal.Parse(txtValue[ch].Text, NumberStyles.Float | NumberStyles.AllowThousands,
+                    CultureInfo.InvariantCulture);
                 CmdDebug cmdDebug = new CmdDebug("AO " + ch);
                 AOProtocol.Write_AO(io, ref cmdDebug, ch, format, value, 0);
             }
-            catch (FormatException)
+            catch (Exception exc) when (exc is FormatException || exc is ArgumentException || exc is OverflowException)
             {
                 EventCenter.Raise("\"" + txtValue[ch].Text + "\" is not a value in " + Var.formatString[format], "Write AO");
             }

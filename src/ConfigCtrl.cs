@@ -127,7 +127,8 @@ namespace LANNOTRA
         /// <summary>
         /// Writes TT, io.FF and the address and CC of the inputs. Online it sends %AANNTTCCFF and
         /// returns 0 when address and baud are kept, else the command's length, as the module now
-        /// answers elsewhere. Offline it stores the command as the slot's MODULE_CONFIG.
+        /// answers elsewhere; refused, it reads the module's configuration back. Offline it stores
+        /// the command as the slot's MODULE_CONFIG.
         /// </summary>
         public short UpdateModuleConfig(byte TT)
         {
@@ -158,6 +159,7 @@ namespace LANNOTRA
             {
                 EventCenter.ConfigEvent(EventCenter.EventLevel.ErrorToNameConfig, "Set Module Configurations",
                     command + " refused: " + answer);
+                GetConfig(out _, out _);
                 return 0;
             }
             io.TT = TT;

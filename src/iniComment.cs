@@ -25,15 +25,15 @@ namespace LANNOTRA
 
         #region public void ToRemote()
         /// <summary>
-        /// Stores the comment with the slot's commands and sends the stored MODULE_CONFIG and
-        /// PROTOCOL commands to the module, each the character of its hex code, the address and
-        /// its data.
+        /// Stores the comment with the slot's commands and sends the stored PROTOCOL and
+        /// MODULE_CONFIG commands to the module, each the character of its hex code, the address
+        /// and its data. PROTOCOL goes first, while the module still answers at the address.
         /// </summary>
         public void ToRemote()
         {
             int length;
             OffLineIO.SetCmd(io, io.netAddress, io.slotLocate, out length, string.Empty, "COMMENT", txtComment.Text);
-            foreach (string name in new[] { "MODULE_CONFIG", "PROTOCOL" })
+            foreach (string name in new[] { "PROTOCOL", "MODULE_CONFIG" })
             {
                 string cmd = OffLineIO.GetCmd(io.slotLocate, name, out length);
                 if (length != -1)

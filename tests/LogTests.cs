@@ -50,8 +50,8 @@ namespace LANNOTRA.Tests
         }
 
         /// <summary>
-        /// A refused command reaches the status bar only, the refusal the list; unchecked, the
-        /// exchanges reach the status bar only.
+        /// A refused command and the read-back after it reach the status bar only, the refusal
+        /// the list; unchecked, the exchanges reach the status bar only.
         /// </summary>
         [Fact]
         public void EventLevelsReachListOrStatusBar()
@@ -68,7 +68,7 @@ namespace LANNOTRA.Tests
                     listed = Items(Find<ListBox>(w, "lstEvent").Items);
                     status = Find<StatusBar>(w, "statusBar").Text;
                 });
-                Assert.Equal("%01013F0700==>?01", status);
+                Assert.Equal("$012==>!01300600", status);
                 Assert.Equal(new[] { "Set Module Configurations==>%01013F0700 refused: ?01" }, listed);
             }
         }
@@ -82,6 +82,7 @@ namespace LANNOTRA.Tests
                 h.Run(() => { });
                 string[] table = File.ReadAllLines(Path.Combine(Document.logPath, "7022_B202.csv"));
                 Assert.Equal("Module,Command,Answer", table[0]);
+                Assert.Contains("7022,$01M,!017022", table);
                 Assert.Contains("7022,$012,!01300600", table);
                 Assert.Contains("7022,$0161,!01+00.000", table);
                 Assert.Contains("7022", File.ReadAllLines(Path.Combine(Document.logPath, ModTable.listFile)));

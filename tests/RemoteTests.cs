@@ -15,7 +15,7 @@ namespace LANNOTRA.Tests
     {
         /// <summary>
         /// A type code chosen on a remote 7024 patches its MODULE_CONFIG; writing stores it with
-        /// the comment and sends it to the module.
+        /// the comment and sends it to the module, with a new address and protocol.
         /// </summary>
         [Fact]
         public void RemoteModuleIsWrittenFromTheOfflineTable()
@@ -38,6 +38,9 @@ namespace LANNOTRA.Tests
                     Find<ComboBox>(w, "cboTypeCode").SelectedIndex = 4;
                     patched = OffLineIO.GetCmd(1, "MODULE_CONFIG", out length);
                     All<TextBox>(comment).Single().Text = "rack 2";
+                    All<ConfigCtrl>(w).Single().Controls.OfType<TextBox>().Single().Text = "05";
+                    All<ConfigCtrl>(w).Single().Controls.OfType<ComboBox>().Last().SelectedIndex = 1;
+                    Find<ComboBox>(w, "cboDataFormat").SelectedIndex = 0;
                     Click(setting);
                 });
                 Assert.Equal("7024 Firmware[A200] [Offline Configuration]", title);
@@ -46,9 +49,10 @@ namespace LANNOTRA.Tests
                 Assert.All(about, line => Assert.Equal("UI_AO.dll Version :1.0.0.0", line));
                 Assert.Equal("2501340600", patched);
                 string[] ini = File.ReadAllLines(OffLineIO.iniFile);
-                Assert.Contains("MODULE_CONFIG=2501340600", ini);
+                Assert.Contains("MODULE_CONFIG=2505340602", ini);
                 Assert.Contains("COMMENT=rack 2", ini);
-                Assert.Equal("!01340600", h.Sim.Answer("$012"));
+                Assert.Equal("!05340602", h.Sim.Answer("$052"));
+                Assert.Equal("!0511", h.Sim.Answer("$05P"));
             }
         }
 

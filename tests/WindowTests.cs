@@ -1,5 +1,6 @@
 namespace LANNOTRA.Tests
 {
+    using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
     using Xunit;
@@ -22,17 +23,24 @@ namespace LANNOTRA.Tests
                 string[] pages = null;
                 string[] about = null;
                 string[] readBack = null;
+                List<string> refused = new List<string>();
+                EventCenter.ExceptionHandler log = (msg, source) => refused.Add(msg);
+                EventCenter.ExceptionEvent += log;
                 h.Run(
                     () =>
                     {
                         title = w.Text;
                         pages = Pages(w);
                         about = Items(Find<ListBox>(w, "lstAbout").Items);
+                        All<TextBox>(ao).First().Text = "1e400";
+                        Click(All<Button>(ao).First());
                         All<TextBox>(ao).ElementAt(1).Text = "7.25";
                         Click(All<Button>(ao).ElementAt(1));
                         types[0].SelectedIndex = 3;
                     },
                     () => readBack = Values(ao));
+                EventCenter.ExceptionEvent -= log;
+                Assert.Equal(new[] { "\"1e400\" is not a value in Engineering Unit" }, refused);
                 Assert.Equal("7022 Firmware[B202]", title);
                 Assert.Equal(new[] { "Configuration", "AO", "Host WDT", "About" }, pages);
                 Assert.Contains("UI_AO.dll Version :1.0.0.0", about);
@@ -144,15 +152,20 @@ namespace LANNOTRA.Tests
             using (Harness h = new Harness("7022", "B202"))
             {
                 UI_AO w = h.Open();
+                ComboBox baud = All<ConfigCtrl>(w).Single().Controls.OfType<ComboBox>().First();
+                ComboBox format = Find<ComboBox>(w, "cboDataFormat");
                 bool open = false;
                 h.Run(
                     () =>
                     {
-                        All<ConfigCtrl>(w).Single().Controls.OfType<ComboBox>().First().SelectedIndex = 4;
+                        baud.SelectedIndex = 4;
+                        format.SelectedIndex = 2;
                         Click(Find<Button>(w, "btnSetting"));
                     },
                     () => open = !w.IsDisposed);
                 Assert.True(open);
+                Assert.Equal(3, baud.SelectedIndex);
+                Assert.Equal(0, format.SelectedIndex);
                 Assert.Equal(new[] { "Set Module Configurations" }, h.Messages);
                 Assert.Equal("!01300600", h.Sim.Answer("$012"));
             }

@@ -73,6 +73,7 @@ namespace LANNOTRA
         {
             List<string> words = new List<string>(args);
             CIO io;
+            Utility.LogProtocol = words.Contains("log");
             if (args[0] == "offline")
             {
                 io = new CIO(null, 1);
@@ -96,7 +97,6 @@ namespace LANNOTRA
                 }
             }
             io.ifDebug = words.Contains("debug") ? 1 : 0;
-            Utility.LogProtocol = words.Contains("log");
             int lang = words.IndexOf("lang");
             Utility.UseLanguage = lang >= 0 ? args[lang + 1] : "English";
             return new UI_AO(io, io.isOffline);
