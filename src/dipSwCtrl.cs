@@ -51,10 +51,7 @@ namespace LANNOTRA
                 bits = newBits;
                 rotary = newRotary;
             }
-            for (int i = 0; i < count; i++)
-            {
-                dipArray[i] = (byte)((bits >> i) & 1);
-            }
+            Protocol.toBinary((uint)bits, count, dipArray);
             if (count == 4)
             {
                 address = dipArray[0] == 1 ? 0 : 64 + rotary + 16 * dipArray[3];
