@@ -12,6 +12,9 @@ namespace LANNOTRA.Tests
     /// A ModuleSim on a free loopback port and the window that the start opens on it. Run shows
     /// the window, so that its first activation runs RunMonitor, and performs one step per timer
     /// tick, a step at a time (Mono does not raise a timer again while its handler runs); message boxes are closed and their captions kept in Messages.
+    /// A window that talks to the module takes each step only once a whole pass has run since
+    /// the last: the pass's first command has come round again. An offline window, whose passes
+    /// send nothing, takes it once the tick comes from its monitor loop, after its first pass.
     /// </summary>
     public sealed class Harness : IDisposable
     {
@@ -39,6 +42,14 @@ namespace LANNOTRA.Tests
             int next = 0;
             int ticks = 0;
             Exception failure = null;
+            string first = null;
+            int seen = 0;
+            EventCenter.ConfigEventHandler pass = (grade, title, message) =>
+            {
+                first = first ?? title;
+                seen += title == first ? 1 : 0;
+            };
+            EventCenter.doConfigEvent += pass;
             Timer closer = new Timer();
             closer.Interval = 100;
             closer.Tick += delegate
@@ -59,13 +70,15 @@ namespace LANNOTRA.Tests
                 }
                 try
                 {
-                    if (next < steps.Length && ++ticks < 100)
-                    {
-                        steps[next++]();
-                    }
-                    else
+                    if (next == steps.Length || ++ticks >= 100)
                     {
                         Window.Close();
+                    }
+                    else if (seen >= 2 || (Window.Text.EndsWith("[Offline Configuration]")
+                        && new System.Diagnostics.StackTrace().ToString().Contains("RunMonitor")))
+                    {
+                        steps[next++]();
+                        seen = 0;
                     }
                 }
                 catch (Exception exc)
@@ -77,6 +90,7 @@ namespace LANNOTRA.Tests
             closer.Start();
             stepper.Start();
             Program.Run(Window);
+            EventCenter.doConfigEvent -= pass;
             closer.Dispose();
             stepper.Dispose();
             if (failure != null)
