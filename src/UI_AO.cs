@@ -1933,7 +1933,6 @@ namespace LANNOTRA
                 if ((ID.IndexOf("2026") >= 0) || (ID == "87026P"))
                 {
                     lstAbout.Items.Add(alarmDO.assemName + ".dll Version :" + alarmDO.assemVer);
-                    lstAbout.Items.Add(aiAlarm.assemName + ".dll Version :" + aiAlarm.assemVer);
                 }
                 else
                 {
@@ -1956,7 +1955,7 @@ namespace LANNOTRA
                     lstAbout.Items.Add(diLatch.assemName + ".dll Version :" + diLatch.assemVer);
                 }
             }
-            if (gIO.isRemote)
+            if (gIO.isRemote && iniCtrl != null)
             {
 
                 lstAbout.Items.Add(iniCtrl.assemName + ".dll Version :" + iniCtrl.assemVer);
@@ -2196,7 +2195,7 @@ namespace LANNOTRA
                 {
                     LoadConfig(gIO);
                 }
-                if (gIO.isRemote)
+                if (gIO.isRemote && iniCtrl != null)
                 {
                     iniCtrl.ToRemote();
                 }

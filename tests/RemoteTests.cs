@@ -57,6 +57,32 @@ namespace LANNOTRA.Tests
         }
 
         /// <summary>
+        /// A remote module of an 87K unit has no comment control: its window still loads the
+        /// configuration, and writing it reports no error.
+        /// </summary>
+        [Fact]
+        public void RemoteUnitModuleLoadsAndWritesItsConfiguration()
+        {
+            using (Harness h = new Harness("7024", "A200"))
+            {
+                CIO io = new CIO("127.0.0.1:" + h.Sim.Port, 1);
+                io.ReadModule();
+                io.isRemote = io.isOffline = true;
+                io.slotLocate = 3;
+                io.module.ru87K = true;
+                UI_AO w = h.Window = new UI_AO(io, true);
+                string format = null;
+                h.Run(() =>
+                {
+                    format = Find<ComboBox>(w, "cboDataFormat").Text;
+                    Click(Find<Button>(w, "btnSetting"));
+                });
+                Assert.Equal("Engineering Unit", format);
+                Assert.Empty(h.Messages);
+            }
+        }
+
+        /// <summary>
         /// With Modbus, a data format chosen on a remote 7022 is written to each AO channel as
         /// value, power-on and safe value; the DCON protocol chosen rebuilds the format list.
         /// </summary>
